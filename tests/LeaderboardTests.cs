@@ -1,6 +1,7 @@
 using System.Net;
 using System.Net.Http;
 using System.Threading;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -25,7 +26,7 @@ public class LeaderboardTests
 	}
 
 	[Fact]
-	public void APostedScoreComesBackAndAnotherPlayersScoreMovesRankAndAverages()
+	public async Task APostedScoreComesBackAndAnotherPlayersScoreMovesRankAndAverages()
 	{
 		using (ScoresServer server = new ScoresServer())
 		{
@@ -39,7 +40,7 @@ public class LeaderboardTests
 			Assert.Equal(-1, HighScores.GetCameFrom());
 
 			using (HttpClient otherDevice = new HttpClient())
-				otherDevice.GetStringAsync("http://scores.example/anb/?f=postscore&type=1&score=800&level=5&id=other&device=android").Wait();
+				await otherDevice.GetStringAsync("http://scores.example/anb/?f=postscore&type=1&score=800&level=5&id=other&device=android");
 			board = Open();
 			Assert.Equal("Rank: 2\nScore: 500\nBest: 500 (level 3)\nAverage: 650 (level 4)", board.m_StatsText.Text);
 			Assert.Equal("1. 800\n2. 500", board.m_TopScoresText.Text);
