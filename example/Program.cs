@@ -62,9 +62,9 @@ public static class Program
 			Console.WriteLine("  " + (rank++) + ". " + score.m_Score + " (level " + score.m_Level + ")");
 
 		Console.WriteLine("-- leaderboard, after the game");
-		OpenLeaderboard();
+		ShowLeaderboard();
 		Console.WriteLine("-- leaderboard, again");
-		OpenLeaderboard();
+		ShowLeaderboard();
 
 		Console.WriteLine("-- credits");
 		GameObject credits = new GameObject("Credits");
@@ -81,7 +81,7 @@ public static class Program
 		return 0;
 	}
 
-	static void Run(float seconds)
+	public static void Run(float seconds)
 	{
 		for (float end = Time.time + seconds; Time.time < end; )
 			Engine.Step(FrameTime);
@@ -95,8 +95,8 @@ public static class Program
 			game.m_ScoreText.Text, game.GetLevel(), game.GetShotLevel(), objects));
 	}
 
-	// Opens the screen, waits for the server's answer (or its failure), prints the texts and leaves
-	static void OpenLeaderboard()
+	// Opens the screen and waits for the server's answer, or its failure
+	public static Leaderboard OpenLeaderboard()
 	{
 		GameObject screen = new GameObject("Leaderboard");
 		Leaderboard board = screen.AddComponent<Leaderboard>();
@@ -111,13 +111,19 @@ public static class Program
 			Thread.Sleep(10);
 			Engine.Step(FrameTime);
 		}
+		return board;
+	}
+
+	// Prints the leaderboard's texts, then leaves it
+	static void ShowLeaderboard()
+	{
+		Leaderboard board = OpenLeaderboard();
 		foreach (SpriteText text in new SpriteText[] { board.m_MessageText, board.m_StatsText, board.m_TopScoresText, board.m_RankScoresText })
 		{
 			if (text.Text != "")
 				Console.WriteLine(text.Text);
-		}
-		foreach (SpriteText text in new SpriteText[] { board.m_MessageText, board.m_StatsText, board.m_TopScoresText, board.m_RankScoresText })
 			UnityEngine.Object.Destroy(text.gameObject);
+		}
 		Engine.Step(FrameTime);
 	}
 }

@@ -12,14 +12,14 @@ public class GameTests
 		AdriftGame game = GameScene.Build(AdriftGame.GameType.TIMED);
 		Engine.Step(Play.Frame);
 		Assert.Equal(AdriftGame.GameState.GAME_STARTING, game.GetGameState());
-		Play.Run(3);
+		Program.Run(3);
 		Assert.Equal(AdriftGame.GameState.GAME_PLAYING, game.GetGameState());
 		Assert.NotEmpty(Object.FindObjectsOfType<MovingObject>());
 
 		List<MovingObject> all = game.m_SpawnPrefabs.Select(p => game.AddObjectToScene(p, p.transform.position).GetComponent<MovingObject>()).ToList();
-		Play.Run(0.5f);
+		Program.Run(0.5f);
 		Dictionary<MovingObject, Vector3> before = all.ToDictionary(o => o, o => o.transform.position);
-		Play.Run(0.5f);
+		Program.Run(0.5f);
 		Assert.All(all, o => Assert.NotEqual(before[o], o.transform.position));
 		Assert.True(all.OfType<Invader>().Single().transform.position.y < before[all.OfType<Invader>().Single()].y);
 		Assert.True(all.OfType<SpaceCow>().Single().transform.position.y > before[all.OfType<SpaceCow>().Single()].y);
@@ -28,7 +28,7 @@ public class GameTests
 
 		Engine.Pause(true);
 		before = all.ToDictionary(o => o, o => o.transform.position);
-		Play.Run(1);
+		Program.Run(1);
 		Assert.Equal(AdriftGame.GameState.GAME_PAUSED, game.GetGameState());
 		Assert.All(all, o => Assert.Equal(before[o], o.transform.position));
 		Engine.Pause(false);
@@ -102,9 +102,9 @@ public class GameTests
 	{
 		AdriftGame game = Play.Game(AdriftGame.GameType.TIMED);
 		game.m_GameTime = 5;
-		Play.Run(4.8f);
+		Program.Run(4.8f);
 		Assert.Equal(AdriftGame.GameState.GAME_PLAYING, game.GetGameState());
-		Play.Run(0.3f);
+		Program.Run(0.3f);
 		Assert.Equal(AdriftGame.GameState.GAME_OVER, game.GetGameState());
 		Assert.Single(Camera.main.GetComponent<HighScores>().GetLocalScores(AdriftGame.GameType.TIMED));
 	}
@@ -114,7 +114,7 @@ public class GameTests
 	{
 		AdriftGame game = Play.Game(AdriftGame.GameType.TIMED);
 		Assert.Equal(2, game.CalcSpeed(2, 0));
-		Play.Run(20);
+		Program.Run(20);
 		Assert.Equal(2, game.GetLevel());
 		Assert.Equal(2.2f, game.CalcSpeed(2, 0), 3);
 		Assert.Equal(2, game.CalcVariance(2, 0));
@@ -133,16 +133,16 @@ public class GameTests
 		Play.Until(() => Object.FindObjectsOfType<Cow>().Length == 1);
 		Cow cow = Object.FindObjectsOfType<Cow>().Single();
 		float y = cow.transform.position.y;
-		Play.Run(0.5f);
+		Program.Run(0.5f);
 		Assert.True(cow.transform.position.y > y);	// beamed up
 		Assert.Equal(AdriftGame.ObjectState.SPAWN, cow.GetState());
 
 		Play.Shoot(wedge);
 		Play.Until(() => !wedge);
 		Assert.Equal(AdriftGame.ObjectState.ALIVE, cow.GetState());
-		Play.Run(1);
+		Program.Run(1);
 		y = cow.transform.position.y;
-		Play.Run(1);
+		Program.Run(1);
 		Assert.True(cow.transform.position.y < y);	// falls
 
 		Play.Shoot(cow);
@@ -180,7 +180,7 @@ public class GameTests
 		Assert.Equal(1.1f, Play.Sound("Charge").pitch, 3);
 		ChargeTank[] tanks = Object.FindObjectsOfType<ChargeTank>();
 		Assert.Equal(1, tanks.Count(t => t.GetComponent<PackedSprite>().CurAnimIndex == 1));
-		Play.Run(3.1f);
+		Program.Run(3.1f);
 		Assert.Equal(new[] { 1, 1, 0, 0, 0 }, tanks.Select(t => t.GetComponent<PackedSprite>().CurAnimIndex));
 		Assert.Equal(AdriftGame.ObjectState.ALIVE, satellite.GetState());
 	}

@@ -1,30 +1,11 @@
 using System.Net;
 using System.Net.Http;
-using System.Threading;
 using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
 public class LeaderboardTests
 {
-	static Leaderboard Open()
-	{
-		GameObject screen = new GameObject();
-		Leaderboard board = screen.AddComponent<Leaderboard>();
-		board.m_GameType = AdriftGame.GameType.TIMED;
-		board.m_MessageText = screen.AddComponent<SpriteText>();
-		board.m_StatsText = screen.AddComponent<SpriteText>();
-		board.m_TopScoresText = screen.AddComponent<SpriteText>();
-		board.m_RankScoresText = screen.AddComponent<SpriteText>();
-		Engine.Step(Play.Frame);
-		for (int ii = 0; ii < 500 && board.m_MessageText.Text == "Connecting..."; ++ii)
-		{
-			Thread.Sleep(10);
-			Engine.Step(Play.Frame);
-		}
-		return board;
-	}
-
 	[Fact]
 	public async Task APostedScoreComesBackAndAnotherPlayersScoreMovesRankAndAverages()
 	{
@@ -35,13 +16,13 @@ public class LeaderboardTests
 			Camera.main.GetComponent<HighScores>().SaveHighScore(500, 3, AdriftGame.GameType.TIMED);
 			HighScores.SetCameFrom(AdriftGame.GameType.TIMED);
 
-			Leaderboard board = Open();
+			Leaderboard board = Program.OpenLeaderboard();
 			Assert.Equal("Rank: 1\nScore: 500\nBest: 500 (level 3)\nAverage: 500 (level 3)", board.m_StatsText.Text);
 			Assert.Equal(-1, HighScores.GetCameFrom());
 
 			using (HttpClient otherDevice = new HttpClient())
 				await otherDevice.GetStringAsync("http://scores.example/anb/?f=postscore&type=1&score=800&level=5&id=other&device=android");
-			board = Open();
+			board = Program.OpenLeaderboard();
 			Assert.Equal("Rank: 2\nScore: 500\nBest: 500 (level 3)\nAverage: 650 (level 4)", board.m_StatsText.Text);
 			Assert.Equal("1. 800\n2. 500", board.m_TopScoresText.Text);
 			Assert.Equal("1. 800\n2. 500", board.m_RankScoresText.Text);
@@ -54,7 +35,7 @@ public class LeaderboardTests
 		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:1/");
 		Play.Game(AdriftGame.GameType.TIMED);
 
-		Leaderboard board = Open();
+		Leaderboard board = Program.OpenLeaderboard();
 		Assert.Equal("Could not reach the scores server.", board.m_MessageText.Text);
 
 		HighScores scores = Camera.main.GetComponent<HighScores>();

@@ -40,12 +40,6 @@ static class Play
 		return obj;
 	}
 
-	public static void Run(float seconds)
-	{
-		for (float end = Time.time + seconds; Time.time < end; )
-			Engine.Step(Frame);
-	}
-
 	public static void Until(Func<bool> done, float seconds = 30)
 	{
 		for (float end = Time.time + seconds; !done(); )

@@ -64,14 +64,14 @@ public class ScreenTests
 		points.SetScale(2);	// 0.625 s, growing to 1.4
 		points.Invert();
 
-		Play.Run(0.3f);
+		Program.Run(0.3f);
 		Assert.InRange(text.Color.a, 0.95f, 1);
 		Assert.True(go.transform.position.y < 0);
 		Assert.InRange(go.transform.localScale.x, 1.05f, 1.15f);
-		Play.Run(0.3f);
+		Program.Run(0.3f);
 		Assert.InRange(go.transform.localScale.x, 1.3f, 1.4f);
 		Assert.True(go);
-		Play.Run(0.1f);
+		Program.Run(0.1f);
 		Assert.False(go);
 	}
 
@@ -99,7 +99,7 @@ public class ScreenTests
 		Engine.Step(Play.Frame);
 		Assert.InRange(SmoothRandom.Get(100) - first, -0.01f, 0.01f);
 		Assert.InRange((SmoothRandom.GetVector3(1) - firstVector).magnitude, 0, 0.01f);
-		Play.Run(100);
+		Program.Run(100);
 		Assert.True((SmoothRandom.GetVector3(1) - firstVector).magnitude > 0.05f);
 	}
 }

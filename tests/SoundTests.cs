@@ -16,7 +16,7 @@ public class SoundTests
 
 		sounds.PlaySound(SoundManager.SoundTypes.LASER);
 		Assert.True(Play.Sound("Laser").isPlaying);
-		Play.Run(0.6f);
+		Program.Run(0.6f);
 		Assert.False(Play.Sound("Laser").isPlaying);	// over after its length
 
 		sounds.PlaySound(SoundManager.SoundTypes.EXPLODE);
