@@ -138,7 +138,6 @@ namespace UnityEngine
 
 		public Transform transform { get { return gameObject.transform; } }
 		public Renderer renderer { get { return gameObject.renderer; } }
-		public AudioSource audio { get { return gameObject.audio; } }
 		public ParticleEmitter particleEmitter { get { return gameObject.particleEmitter; } }
 
 		public T GetComponent<T>() where T : Component
