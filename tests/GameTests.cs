@@ -58,6 +58,37 @@ public class GameTests
 	}
 
 	[Fact]
+	public void EachKindGetsItsLaserAndEachLaserSoundPlaysOnceAVolley()
+	{
+		AdriftGame game = Play.Game(AdriftGame.GameType.TIMED);
+		for (int ii = 0; ii < 4; ++ii)
+			game.AddToShotLevel();
+		MovingObject[] targets = { Play.Spawn<Invader>(game), Play.Spawn<Invader>(game), Play.Spawn<SpaceCow>(game),
+			Play.Spawn<SpacePig>(game), Play.Spawn<ShootingStar>(game) };
+
+		string[] sounds = Play.Output(() => Play.Shoot(targets)).Split('\n');
+
+		Assert.Equal(new[] { "Laser(Clone)", "Laser(Clone)", "MeteorLaser(Clone)", "SaveLaser(Clone)", "SaveLaser(Clone)" },
+			Object.FindObjectsOfType<Laser>().Select(l => l.gameObject.name).OrderBy(n => n));
+		Assert.Single(sounds, "sound: Laser");
+		Assert.Single(sounds, "sound: SaveLaser");
+	}
+
+	[Fact]
+	public void ALaserWhoseTargetIsGoneGoesAndScoresNothing()
+	{
+		AdriftGame game = Play.Game(AdriftGame.GameType.TIMED);
+		Invader invader = Play.Spawn<Invader>(game);
+		Play.Shoot(invader);
+		Assert.Single(Object.FindObjectsOfType<Laser>());
+
+		Object.Destroy(invader.gameObject);
+		Program.Run(1);
+		Assert.Empty(Object.FindObjectsOfType<Laser>());
+		Assert.Equal("0", game.m_ScoreText.Text);
+	}
+
+	[Fact]
 	public void TouchTakesOnlyAliveObjectsWhileTheVolleyHasRoom()
 	{
 		AdriftGame game = Play.Game(AdriftGame.GameType.TIMED);
@@ -98,6 +129,27 @@ public class GameTests
 	}
 
 	[Fact]
+	public void AWedgeThatEscapesOffTheTopCostsTwentyAndCountsAsAMiss()
+	{
+		AdriftGame game = Play.Game(AdriftGame.GameType.ARCADE);
+		game.m_MaxMisses = 1;
+		Play.Spawn<Wedge>(Abducting(game));
+
+		Play.Until(() => game.GetGameState() == AdriftGame.GameState.GAME_OVER, 60);
+		Assert.Equal("-20", game.m_ScoreText.Text);
+	}
+
+	// A game whose wedges always beam up a cow
+	static AdriftGame Abducting(AdriftGame game)
+	{
+		Wedge wedge = game.m_SpawnPrefabs[1].GetComponent<Wedge>();
+		wedge.m_AbductOdds = 1;
+		wedge.m_AbductYMinThreshold = -100;
+		wedge.m_AbductYMaxThreshold = 100;
+		return game;
+	}
+
+	[Fact]
 	public void ATimedGameEndsAfterItsTime()
 	{
 		AdriftGame game = Play.Game(AdriftGame.GameType.TIMED);
@@ -124,11 +176,7 @@ public class GameTests
 	public void AWedgeBeamsUpACowAndDropsItWhenShot()
 	{
 		AdriftGame game = Play.Game(AdriftGame.GameType.TIMED);
-		Wedge wedge = game.m_SpawnPrefabs[1].GetComponent<Wedge>();
-		wedge.m_AbductOdds = 1;
-		wedge.m_AbductYMinThreshold = -100;
-		wedge.m_AbductYMaxThreshold = 100;
-		wedge = Play.Spawn<Wedge>(game);
+		Wedge wedge = Play.Spawn<Wedge>(Abducting(game));
 
 		Play.Until(() => Object.FindObjectsOfType<Cow>().Length == 1);
 		Cow cow = Object.FindObjectsOfType<Cow>().Single();
@@ -183,5 +231,12 @@ public class GameTests
 		Program.Run(3.1f);
 		Assert.Equal(new[] { 1, 1, 0, 0, 0 }, tanks.Select(t => t.GetComponent<PackedSprite>().CurAnimIndex));
 		Assert.Equal(AdriftGame.ObjectState.ALIVE, satellite.GetState());
+
+		Play.Shoot(satellite);
+		Assert.Equal(AdriftGame.ObjectState.TOUCHED, satellite.GetState());
+		Assert.Equal(2, game.GetShotLevel());	// it charges only on its first touch
+		for (int ii = 0; ii < 5; ++ii)
+			game.AddToShotLevel();
+		Assert.Equal(5, game.GetShotLevel());
 	}
 }

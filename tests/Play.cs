@@ -26,6 +26,7 @@ static class Play
 		AdriftGame game = GameScene.Build(type);
 		game.m_SpawnDelay = 1000;
 		Until(() => game.GetGameState() == AdriftGame.GameState.GAME_PLAYING);
+		Engine.Step(Frame);	// the first spawn
 		foreach (MovingObject obj in UnityEngine.Object.FindObjectsOfType<MovingObject>())
 			UnityEngine.Object.Destroy(obj.gameObject);
 		Engine.Step(Frame);
@@ -60,6 +61,23 @@ static class Play
 		}
 		Input.mouseDown = false;
 		Engine.Step(Frame);
+	}
+
+	// What the code prints while it runs.
+	public static string Output(Action run)
+	{
+		TextWriter console = Console.Out;
+		StringWriter output = new StringWriter();
+		Console.SetOut(output);
+		try
+		{
+			run();
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return output.ToString();
 	}
 
 	public static AudioSource Sound(string clip)

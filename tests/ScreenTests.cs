@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -19,18 +18,7 @@ public class ScreenTests
 	[Fact]
 	public void BuyFullVersionOpensTheStoreLink()
 	{
-		TextWriter console = System.Console.Out;
-		StringWriter output = new StringWriter();
-		System.Console.SetOut(output);
-		try
-		{
-			GameAds.BuyFullVersion();
-		}
-		finally
-		{
-			System.Console.SetOut(console);
-		}
-		Assert.Contains("market://details?id=com.example.anb", output.ToString());
+		Assert.Contains("market://details?id=com.example.anb", Play.Output(GameAds.BuyFullVersion));
 	}
 
 	[Fact]
@@ -76,6 +64,20 @@ public class ScreenTests
 	}
 
 	[Fact]
+	public void AMissAtTheTopShowsItsPointsInsideTheScreenMovingDown()
+	{
+		AdriftGame game = Play.Game(AdriftGame.GameType.TIMED);
+		game.HitOrMiss(new Vector3(0, 30, 0), -30);
+		Engine.Step(Play.Frame);
+		Transform text = Object.FindObjectsOfType<PointText>().Single().transform;
+		Vector3 shown = text.position;
+
+		Assert.True(game.GetScreenBounds(0).Contains(shown));
+		Engine.Step(Play.Frame);
+		Assert.True(text.position.y < shown.y);
+	}
+
+	[Fact]
 	public void TheChargeMeterFillsTanksUpToTheLevel()
 	{
 		Play.Game(AdriftGame.GameType.TIMED);
@@ -100,6 +102,7 @@ public class ScreenTests
 		Assert.InRange(SmoothRandom.Get(100) - first, -0.01f, 0.01f);
 		Assert.InRange((SmoothRandom.GetVector3(1) - firstVector).magnitude, 0, 0.01f);
 		Program.Run(100);
+		Assert.True(Mathf.Abs(SmoothRandom.Get(100) - first) > 0.05f);
 		Assert.True((SmoothRandom.GetVector3(1) - firstVector).magnitude > 0.05f);
 	}
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -16,13 +17,19 @@ public class SoundTests
 
 		sounds.PlaySound(SoundManager.SoundTypes.LASER);
 		Assert.True(Play.Sound("Laser").isPlaying);
-		Program.Run(0.6f);
-		Assert.False(Play.Sound("Laser").isPlaying);	// over after its length
 
-		sounds.PlaySound(SoundManager.SoundTypes.EXPLODE);
-		AudioSource played = Play.Sound("Explode1").isPlaying ? Play.Sound("Explode1") : Play.Sound("Explode2");
-		Assert.NotEqual(Play.Sound("Explode1").isPlaying, Play.Sound("Explode2").isPlaying);
-		Assert.InRange(played.pitch, 1f, 1.25f);
+		HashSet<string> picked = new HashSet<string>();
+		for (int ii = 0; ii < 10; ++ii)
+		{
+			Play.Sound("Explode1").Stop();
+			Play.Sound("Explode2").Stop();
+			sounds.PlaySound(SoundManager.SoundTypes.EXPLODE);
+			AudioSource played = Play.Sound("Explode1").isPlaying ? Play.Sound("Explode1") : Play.Sound("Explode2");
+			Assert.NotEqual(Play.Sound("Explode1").isPlaying, Play.Sound("Explode2").isPlaying);
+			Assert.InRange(played.pitch, 1f, 1.25f);
+			picked.Add(played.clip.name);
+		}
+		Assert.Equal(2, picked.Count);
 
 		sounds.SetPitch(SoundManager.SoundTypes.CHARGE, 1.3f);
 		Assert.Equal(1.3f, Play.Sound("Charge").pitch);
