@@ -213,6 +213,7 @@ public class Carrier : MovingObject {
 				}
 				else{
 					m_CarrierState = CarrierState.MOVE_ACCEL;
+					acceleration.y = -m_fMoveSpeed * 0.5f;
 				}
 			}
 			break;

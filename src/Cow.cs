@@ -105,9 +105,8 @@ public class Cow : MovingObject {
 			// climb.
 			float incVel = 0.8f/(3/velocity.y)*Time.deltaTime;
 			float decVel = (transform.localScale.x - 0.2f)/(3/velocity.y)/1*Time.deltaTime;
-			// m_Target is dereferenced before the null check below, so a missing target throws
-			// here.
-			Vector3 delta = m_Target.transform.position - transform.position;
+			// Without a target the cow has nothing to shrink toward, so it only grows.
+			Vector3 delta = m_Target ? m_Target.transform.position - transform.position : Vector3.zero;
 			
 			//shrink when close to the target, otherwise grow up to full size
 			if(m_Target && delta.y < 3){

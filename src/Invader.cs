@@ -31,8 +31,8 @@ public class Invader : MovingObject
 		m_fZagDistance = m_ZagDistanceMin + Random.value * m_ZagDistanceVariance;
 		
 		//if zag distance is too long, just set to max
-		if(m_fZagDistance > m_stScreenBounds.size.x - m_pSprite.width ){
-			m_fZagDistance = m_stScreenBounds.size.x - m_pSprite.width;
+		if(m_fZagDistance > (m_stScreenBounds.size.x - m_pSprite.width)/2 ){
+			m_fZagDistance = (m_stScreenBounds.size.x - m_pSprite.width)/2;
 		}
 		
 		//get the coords and fit them to the screen

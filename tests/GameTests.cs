@@ -196,6 +196,11 @@ public class GameTests
 		Play.Shoot(cow);
 		Play.Until(() => !cow);
 		Assert.Equal("20", game.m_ScoreText.Text);	// the wedge and the cow
+
+		// A cow beamed up with no wedge to climb to grows to full size
+		Cow lone = game.AddObjectToScene(wedge.m_Cow, Vector3.zero).GetComponent<Cow>();
+		Program.Run(3);
+		Assert.Equal(Vector3.one, lone.transform.localScale);
 	}
 
 	[Fact]
@@ -212,6 +217,11 @@ public class GameTests
 		Play.Until(() => Object.FindObjectsOfType<Invader>().Length > 0);
 		Assert.InRange(Object.FindObjectsOfType<Invader>().Length, 2, 6);
 		Assert.Equal(hover, carrier.transform.position);
+
+		// One whose drop roll fails moves on after its hover all the same
+		game.m_SpawnPrefabs.First(p => p.GetComponent<Carrier>()).GetComponent<Carrier>().m_DropOdds = 0;
+		Carrier other = Play.Spawn<Carrier>(game);
+		Play.Until(() => !other, 60);
 	}
 
 	[Fact]
