@@ -66,7 +66,7 @@ public class Carrier : MovingObject {
 		float mag = m_MoveVector.magnitude;
 		// Converts the asin of the horizontal share of the path into degrees; mag is zero only if
 		// the drop point equals the start, which would divide by zero.
-		float angle = Mathf.Asin(m_MoveVector.x/mag) * 57.2957795f;
+		float angle = Mathf.Asin(m_MoveVector.x/mag) * Mathf.Rad2Deg;
 
 		// The heading begins 20 degrees past straight down (-90), or 20 degrees short when moving
 		// left, and turns toward -90.
@@ -157,8 +157,8 @@ public class Carrier : MovingObject {
 		switch(m_CarrierState){
 		case(CarrierState.MOVE_DROP):
 			{
-			velocity.y = m_fMoveSpeed * Mathf.Sin(m_Angle * 0.0174532925f);
-			velocity.x = m_fMoveSpeed * Mathf.Cos(m_Angle * 0.0174532925f);
+			velocity.y = m_fMoveSpeed * Mathf.Sin(m_Angle * Mathf.Deg2Rad);
+			velocity.x = m_fMoveSpeed * Mathf.Cos(m_Angle * Mathf.Deg2Rad);
 			
 			// Sprite rotation is the heading offset by 270 and wrapped into 0..360.
 			float rot = m_Angle - 270;

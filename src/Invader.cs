@@ -45,7 +45,7 @@ public class Invader : MovingObject
 		}
 		
 		m_fOriginalX = startX;		
-		m_fZagAngle = Random.value * 360 * 0.0174532925f;
+		m_fZagAngle = Random.value * 360 * Mathf.Deg2Rad;
 		// Starts part way through the swing at a random phase, matching the offset Move applies.
 		startX += (m_fZagDistance * Mathf.Sin(m_fZagAngle));
 		
@@ -53,7 +53,7 @@ public class Invader : MovingObject
 		
 		velocity.y = m_pGame.CalcSpeed(m_VelocityYMin, m_VelocityYVariance);
 		
-		m_fRadiansPerSecond = (m_DegreesPerSecondMin + Random.value * m_DegreesPerSecondVariance) * 0.0174532925f;
+		m_fRadiansPerSecond = (m_DegreesPerSecondMin + Random.value * m_DegreesPerSecondVariance) * Mathf.Deg2Rad;
 		
 		m_pSprite.PlayAnim(InvaderSpriteAnimIdle);
 		// Random extra framerate up to 4 keeps invaders from animating in step.
