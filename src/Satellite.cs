@@ -76,7 +76,7 @@ public class Satellite : MovingObject
 		acceleration.y = m_pGame.m_Gravity;
 		velocity.y = -(0.5f * acceleration.y * fTime);
 		
-		oneOverZigs = 1.0f/(float)zigs;
+		oneOverZigs = 1.0f/zigs;
 		// The emitter never emits on its own. Beam particles are placed by hand in
 		// `ChargeStation`.
 		particleEmitter.emit = false;
@@ -188,12 +188,12 @@ public class Satellite : MovingObject
 		{
 			// Particle i sits at i/`zigs` along the line to the target. With 100 zigs the last one
 			// sits at 0.99, just short of the target.
-			Vector3 position = Vector3.Lerp(pos, target.transform.position, oneOverZigs * (float)i);
+			Vector3 position = Vector3.Lerp(pos, target.transform.position, oneOverZigs * i);
 			Vector3 offset = new Vector3( noise.Noise(deltaTime + position.x, deltaTime + position.y, deltaTime + position.z), noise.Noise(deltaTime2 + position.x, deltaTime2 + position.y, deltaTime2 + position.z), noise.Noise(deltaTime3 + position.x, deltaTime3 + position.y, deltaTime3 + position.z) );
 			
 			// Jitter grows with distance along the beam: none at the ship, almost the full `scale`
 			// at the target.
-			position += (offset * scale * (((float)i)*oneOverZigs));
+			position += (offset * scale * (i*oneOverZigs));
 			
 			particles[i].position = position;
 			particles[i].color = Color.white;

@@ -9,7 +9,7 @@ public class SmoothRandom
 
 	public static Vector3 GetVector3(float speed)
 	{
-		float time = (Time.time * .01f) * (float)speed;
+		float time = (Time.time * .01f) * speed;
 		return new Vector3(
 				Get().HybridMultifractal(time, 15.73f, .58f),
 				Get().HybridMultifractal(time, 63.94f, .58f),
@@ -19,7 +19,7 @@ public class SmoothRandom
 	
 	public static float Get(float speed)
 	{
-		float time = (Time.time * .01f) * (float)speed;
+		float time = (Time.time * .01f) * speed;
 		// The extra 0.01 factor makes this drift 100 times slower than `GetVector3` at the same
 		// speed.
 		return ( Get().HybridMultifractal((time * 0.01f), 15.7f, .65f) );

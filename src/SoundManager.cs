@@ -226,14 +226,14 @@ public class SoundManager : MonoBehaviour
 		case SoundTypes.LASER:
 			soundObj = m_SoundObjects[ "m_Laser" ];
 			break;
-		case SoundManager.SoundTypes.SAVE_LASER:
+		case SoundTypes.SAVE_LASER:
 			soundObj = m_SoundObjects[ "m_SaveLaser" ];
 			break;
 		case SoundTypes.EXPLODE:
 			if( randValue < 0.5f )
 				soundObj = m_SoundObjects[ "m_Explode1" ];
 			else
-				soundObj = m_SoundObjects[ "m_Explode2" ];;
+				soundObj = m_SoundObjects[ "m_Explode2" ];
 
 			// Pitch is changed on the shared source each call, so it also affects that clip if it
 			// is still playing.
