@@ -20,7 +20,7 @@ public class Ally : MovingObject
 		m_ObjectType = AdriftGame.ObjectType.ALLY;
 		float startX = Random.Range(m_stScreenBounds.min.x + renderer.bounds.size.x/2, m_stScreenBounds.max.x - renderer.bounds.size.x/2);
 		// Starts one full sprite height above the top edge so the ally slides in from off screen.
-		float startY = m_stScreenBounds.max.y + renderer.bounds.size.y/2 * 2;
+		float startY = m_stScreenBounds.max.y + renderer.bounds.size.y;
 		transform.position = new Vector3 (startX, startY, transform.position.z);
 		
 		SetInitialPosition();
@@ -81,8 +81,7 @@ public class Ally : MovingObject
 				{
 					m_bTargeted = true;
 					Material[] m = renderer.materials;
-					Material[] n = new Material[] {m[1], m[0]};
-					renderer.materials = n;
+					renderer.materials = new Material[] {m[1], m[0]};
 				}
 				Move ();
 				break;

@@ -34,15 +34,13 @@ public class ChargeMeter : MonoBehaviour {
 		//set the tanks up to the correct level
 		for(int ii = 0; ii < level; ++ii)
 		{
-			ChargeTank tankState = m_pChargeTanks[ii].GetComponent<ChargeTank>();
-			tankState.SetTankState(ChargeTank.TankState.FULL);
+			m_pChargeTanks[ii].GetComponent<ChargeTank>().SetTankState(ChargeTank.TankState.FULL);
 		}
 		
 		//set the rest of them empty
 		for(int ii = level; ii < m_pChargeTanks.Length; ++ii)
 		{
-			ChargeTank tankState = m_pChargeTanks[ii].GetComponent<ChargeTank>();
-			tankState.SetTankState(ChargeTank.TankState.EMPTY);
+			m_pChargeTanks[ii].GetComponent<ChargeTank>().SetTankState(ChargeTank.TankState.EMPTY);
 		}
 	}
 }

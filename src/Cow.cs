@@ -104,7 +104,7 @@ public class Cow : MovingObject {
 			// Growth and shrink rates scale with rise speed so the size change fits a three-unit
 			// climb.
 			float incVel = 0.8f/(3/velocity.y)*Time.deltaTime;
-			float decVel = (transform.localScale.x - 0.2f)/(3/velocity.y)/1*Time.deltaTime;
+			float decVel = (transform.localScale.x - 0.2f)/(3/velocity.y)*Time.deltaTime;
 			// Without a target the cow has nothing to shrink toward, so it only grows.
 			Vector3 delta = m_Target ? m_Target.transform.position - transform.position : Vector3.zero;
 			

@@ -55,8 +55,7 @@ public class HighScores : MonoBehaviour
 	{
 		if(PlayerPrefs.HasKey(m_CameFromKey))
 		{
-			int type = PlayerPrefs.GetInt(m_CameFromKey);
-			return type;
+			return PlayerPrefs.GetInt(m_CameFromKey);
 		}
 		
 		// -1 means no game type was recorded.

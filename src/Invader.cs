@@ -26,7 +26,7 @@ public class Invader : MovingObject
 		
 		float startX = 0;
 		// Invaders start at most one sprite height above the top edge.
-		float startY = m_stScreenBounds.max.y + (Random.value * GetComponent<PackedSprite>().height);
+		float startY = m_stScreenBounds.max.y + (Random.value * m_pSprite.height);
 		
 		m_fZagDistance = m_ZagDistanceMin + Random.value * m_ZagDistanceVariance;
 		

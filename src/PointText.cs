@@ -23,7 +23,7 @@ public class PointText : MonoBehaviour
 	void Start ()
 	{
 		m_TimePassed = 0.0f;
-		m_vScale = new Vector3(1.0f, 1.0f, 1.0f);
+		m_vScale = Vector3.one;
 		
 		m_SpriteText = GetComponent<SpriteText>();
 		m_SpriteColor = m_SpriteText.Color;

@@ -131,8 +131,7 @@ public class Satellite : MovingObject
 							// swapped and the array is assigned back. At least two materials are
 							// required.
 							var active = renderer.materials;
-							var inactive = new Material[2] {active[1], active[0]};
-							renderer.materials = inactive;
+							renderer.materials = new Material[2] {active[1], active[0]};
 							
 							m_pGame.ChargeDone();
 						}
